@@ -309,8 +309,8 @@ public static class Module1
     public static unsafe int PBDWW_GetItemDecimal(void* given_DW, int Row, short Column, short Buffer, bool OriginalValue, decimal* Value)
     {
         object _item;
-        short _type;
-        if (!Module1.FindItem(given_DW, Row, Column, Buffer, OriginalValue, out _item, out _type) || (_type != 2 && _type != 10))
+        (string Name, short Type, string Format) _column;
+        if (!Module1.FindItem(given_DW, Row, Column, Buffer, OriginalValue, out _item, out _column) || (_column.Type != 2 && _column.Type != 10))
         {
             return -1;
         }
@@ -326,18 +326,18 @@ public static class Module1
     public static unsafe int PBDWW_GetItemDate(void* given_DW, int Row, short Column, short Buffer, bool OriginalValue, void* DateBuffer)
     {
         object _item;
-        short _type;
-        if (!Module1.FindItem(given_DW, Row, Column, Buffer, OriginalValue, out _item, out _type) || _type < 3 || _type > 5)
+        (string Name, short Type, string Format) _column;
+        if (!Module1.FindItem(given_DW, Row, Column, Buffer, OriginalValue, out _item, out _column) || _column.Type < 3 || _column.Type > 5)
         {
             return -1;
         }
         DateTime _value = (DateTime)_item;
         byte* _pDate = (byte*)DateBuffer;
         *(int*)_pDate = (int)(_value.Ticks % TimeSpan.TicksPerSecond / 10);
-        *(short*)(_pDate + 4) = _type == 5 ? (short)-32767 : (short)(_value.Year - 1900);
+        *(short*)(_pDate + 4) = _column.Type == 5 ? (short)-32767 : (short)(_value.Year - 1900);
         _pDate[6] = (byte)(_value.Month - 1);
         _pDate[7] = (byte)_value.Day;
-        _pDate[8] = _type == 4 ? (byte)255 : (byte)_value.Hour;
+        _pDate[8] = _column.Type == 4 ? (byte)255 : (byte)_value.Hour;
         _pDate[9] = (byte)_value.Minute;
         _pDate[10] = (byte)_value.Second;
         return 1;
@@ -350,28 +350,28 @@ public static class Module1
     private static unsafe int GetItemText(void* given_DW, int Row, short Column, short Buffer, bool OriginalValue, short RequiredType, bool Formatted, char** Value)
     {
         object _item;
-        short _type;
-        if (!Module1.FindItem(given_DW, Row, Column, Buffer, OriginalValue, out _item, out _type) || (RequiredType != 0 && _type != RequiredType))
+        (string Name, short Type, string Format) _column;
+        if (!Module1.FindItem(given_DW, Row, Column, Buffer, OriginalValue, out _item, out _column) || (RequiredType != 0 && _column.Type != RequiredType))
         {
             return -1;
         }
-        string _format = Formatted ? Module1.Find<DataWindow>((int)given_DW).Columns[Column - 1].Format : null;
+        string _format = Formatted ? _column.Format : null;
         IFormattable _formattable = _item as IFormattable;
         *Value = Module1.AllocString(_formattable != null ? _formattable.ToString(string.IsNullOrEmpty(_format) ? null : _format, CultureInfo.InvariantCulture) : Convert.ToString(_item, CultureInfo.InvariantCulture));
         return 1;
     }
 
-    private static unsafe bool FindItem(void* given_DW, int Row, short Column, short Buffer, bool OriginalValue, out object Item, out short Type)
+    private static unsafe bool FindItem(void* given_DW, int Row, short Column, short Buffer, bool OriginalValue, out object Item, out (string Name, short Type, string Format) ColumnDefinition)
     {
         Item = null;
-        Type = 0;
+        ColumnDefinition = default;
         DataWindow _dw = Module1.Find<DataWindow>((int)given_DW);
         if (_dw == null || Buffer < 0 || Buffer > 2 || Column < 1 || Column > _dw.Columns.Length || Row < 1 || Row > _dw.Buffers[Buffer].Count)
         {
             return false;
         }
         Item = _dw.Buffers[Buffer][Row - 1][OriginalValue ? 1 : 0, Column - 1];
-        Type = _dw.Columns[Column - 1].Type;
+        ColumnDefinition = _dw.Columns[Column - 1];
         return true;
     }
 

@@ -73,13 +73,10 @@ namespace DataWindowInterop
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool CanUndo(System.IntPtr given_hWnd)
         {
-            uint w_Parameter;
-            w_Parameter = (uint)0;
             const uint EM_CANUNDO = 0x00C6;
-            const uint EDIT_CAN_UNDO = (EM_CANUNDO);
             int _w_hWnd = given_hWnd.ToInt32();
             // EM_CANUNDO returns nonzero when the undo buffer has content.
-            int _wReturn = Module1.CpbSendMessage(_w_hWnd, EDIT_CAN_UNDO, w_Parameter, 0);
+            int _wReturn = Module1.CpbSendMessage(_w_hWnd, EM_CANUNDO, 0x00000000, 0);
             if (_wReturn == 0)
             {
                 return false;
@@ -95,22 +92,20 @@ namespace DataWindowInterop
             const uint EM_GETSEL = 0x00B0;
             const uint EM_SETMODIFY = 0x00B9;
             const uint WM_CLEAR = 0x0303;
-            const uint EDIT_CLEAR_SELECTED = (WM_CLEAR);
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
             int _w_hWnd = given_hWnd.ToInt32();
             void* _pEditWindow = Module1.CpbGetWindowHandle(_w_hWnd);
             // EM_GETSEL packs the selection start in the low word and the end in the high word. It
             // is read before the command runs, so the returned length describes the selection as
             // it was beforehand.
-            int _occurrences = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
-            Module1.CpbSendMessage(_w_hWnd, EDIT_CLEAR_SELECTED, 0x00000000, 0);
+            int _selection = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
+            Module1.CpbSendMessage(_w_hWnd, WM_CLEAR, 0x00000000, 0);
             // Flags the control as modified, followed by a full repaint with the background
             // erased.
             Module1.CpbSendMessage(_w_hWnd, EM_SETMODIFY, 0x00000001, 0);
             Module1.CpbInvalidateRect(_pEditWindow, 0, 1);
             // The result is the selection end minus the start. For example, a packed 0x000A0003
             // gives 10 - 3 = 7. Each word is unsigned 16-bit, so positions above 65535 wrap.
-            return ((((int)((ushort)(_occurrences >> 16)))) - ((ushort)_occurrences));
+            return (ushort)(_selection >> 16) - (ushort)_selection;
         }
 
         public unsafe int CopyText(System.IntPtr given_hWnd)
@@ -118,15 +113,13 @@ namespace DataWindowInterop
             const uint EM_GETSEL = 0x00B0;
             const uint EM_SETMODIFY = 0x00B9;
             const uint WM_COPY = 0x0301;
-            const uint EDIT_COPY_SELECTED = (WM_COPY);
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
             int _w_hWnd = given_hWnd.ToInt32();
             void* _pEditWindow = Module1.CpbGetWindowHandle(_w_hWnd);
-            int _occurrences = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
-            Module1.CpbSendMessage(_w_hWnd, EDIT_COPY_SELECTED, 0x00000000, 0);
+            int _selection = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
+            Module1.CpbSendMessage(_w_hWnd, WM_COPY, 0x00000000, 0);
             Module1.CpbSendMessage(_w_hWnd, EM_SETMODIFY, 0x00000001, 0);
             Module1.CpbInvalidateRect(_pEditWindow, 0, 1);
-            return ((((int)((ushort)(_occurrences >> 16)))) - ((ushort)_occurrences));
+            return (ushort)(_selection >> 16) - (ushort)_selection;
         }
 
         static unsafe Services()
@@ -140,15 +133,13 @@ namespace DataWindowInterop
             const uint EM_GETSEL = 0x00B0;
             const uint EM_SETMODIFY = 0x00B9;
             const uint WM_CUT = 0x0300;
-            const uint EDIT_CUT_SELECTED = (WM_CUT);
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
             int _w_hWnd = given_hWnd.ToInt32();
             void* _pEditWindow = Module1.CpbGetWindowHandle(_w_hWnd);
-            int _occurrences = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
-            Module1.CpbSendMessage(_w_hWnd, EDIT_CUT_SELECTED, 0x00000000, 0);
+            int _selection = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
+            Module1.CpbSendMessage(_w_hWnd, WM_CUT, 0x00000000, 0);
             Module1.CpbSendMessage(_w_hWnd, EM_SETMODIFY, 0x00000001, 0);
             Module1.CpbInvalidateRect(_pEditWindow, 0, 1);
-            return ((((int)((ushort)(_occurrences >> 16)))) - ((ushort)_occurrences));
+            return (ushort)(_selection >> 16) - (ushort)_selection;
         }
 
         public unsafe int PasteText(System.IntPtr given_hWnd)
@@ -156,69 +147,58 @@ namespace DataWindowInterop
             const uint EM_GETSEL = 0x00B0;
             const uint EM_SETMODIFY = 0x00B9;
             const uint WM_PASTE = 0x0302;
-            const uint EDIT_PASTE_SELECTED = (WM_PASTE);
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
             int _w_hWnd = given_hWnd.ToInt32();
             void* _pEditWindow = Module1.CpbGetWindowHandle(_w_hWnd);
-            int _occurrences = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
-            Module1.CpbSendMessage(_w_hWnd, EDIT_PASTE_SELECTED, 0x00000000, 0);
+            int _selection = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
+            Module1.CpbSendMessage(_w_hWnd, WM_PASTE, 0x00000000, 0);
             Module1.CpbSendMessage(_w_hWnd, EM_SETMODIFY, 0x00000001, 0);
             Module1.CpbInvalidateRect(_pEditWindow, 0, 1);
-            return ((((int)((ushort)(_occurrences >> 16)))) - ((ushort)_occurrences));
+            return (ushort)(_selection >> 16) - (ushort)_selection;
         }
 
         public unsafe int GetSelectedTextLength(System.IntPtr given_hWnd)
         {
             const uint EM_GETSEL = 0x00B0;
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
             int _w_hWnd = given_hWnd.ToInt32();
-            int _occurrences = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
+            int _selection = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
             // Uses the same low-word start and high-word end unpacking as ClearText. An empty
             // selection yields 0.
-            int _Ret = (((int)((ushort)(_occurrences >> 16)))) - ((ushort)_occurrences);
-            return _Ret;
+            return (ushort)(_selection >> 16) - (ushort)_selection;
         }
 
         public unsafe int GetSelectedStart(System.IntPtr given_hWnd)
         {
             int _w_hWnd = given_hWnd.ToInt32();
             const uint EM_GETSEL = 0x00B0;
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
-            int given_start = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
+            int _selection = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
             // Only the low word is kept, so the result is the zero-based start offset of the
             // selection.
-            int _ShortStart = ((int)((ushort)(given_start)));
-            return _ShortStart;
+            return (ushort)_selection;
         }
 
         public unsafe int GetLineCount(System.IntPtr given_hWnd)
         {
             const uint EM_GETLINECOUNT = 0x00BA;
-            const uint EDIT_GET_LINE_COUNT = (EM_GETLINECOUNT);
             int _w_hWnd = given_hWnd.ToInt32();
-            int _Ret = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_LINE_COUNT, 0x00000000, 0);
-            return _Ret;
+            return Module1.CpbSendMessage(_w_hWnd, EM_GETLINECOUNT, 0x00000000, 0);
         }
 
         public unsafe int GetSelectedLine(System.IntPtr given_hWnd)
         {
             const uint EM_LINEFROMCHAR = 0x00C9;
-            const uint EDIT_LINE_FROM_CHAR = (EM_LINEFROMCHAR);
             int _w_hWnd = given_hWnd.ToInt32();
             // A wParam of all ones (-1) asks for the line holding the selection start or caret.
             // The +1 turns the zero-based line index into a one-based one.
-            int _Ret = Module1.CpbSendMessage(_w_hWnd, EDIT_LINE_FROM_CHAR, uint.MaxValue, 0) + 1;
-            return _Ret;
+            return Module1.CpbSendMessage(_w_hWnd, EM_LINEFROMCHAR, uint.MaxValue, 0) + 1;
         }
 
         public unsafe int GetPosition(System.IntPtr given_hWnd)
         {
             int _w_hWnd = given_hWnd.ToInt32();
             const uint EM_GETSEL = 0x00B0;
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
-            int occurrences = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
+            int _selection = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
             // Returns the caret or selection start as a one-based position.
-            return (int)((ushort)occurrences) + 1;
+            return (ushort)_selection + 1;
         }
 
         /// <summary>
@@ -232,16 +212,14 @@ namespace DataWindowInterop
             const int GWL_STYLE = (-16);
             const uint EM_LINESCROLL = 0x00B6;
             const uint EM_GETFIRSTVISIBLELINE = 0x00CE;
-            const uint EDIT_SCROLL = (EM_LINESCROLL);
-            const uint EDIT_GET_FIRST_VISIBLE_LINE = (EM_GETFIRSTVISIBLELINE);
             // EM_LINESCROLL applies only to multiline edit controls. Single-line controls are left
             // unscrolled and the method returns -1.
             if ((Module1.CpbGetWindowLongInt(_w_hWnd, GWL_STYLE) & ES_MULTILINE) != 0)
             {
                 // The line count goes in lParam, and negative values scroll up. The return value
                 // is the first visible line after the scroll, counted from one.
-                Module1.CpbSendMessage(_w_hWnd, EDIT_SCROLL, 0x00000000, Lines);
-                retNum = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_FIRST_VISIBLE_LINE, 0x00000000, 0) + 1;
+                Module1.CpbSendMessage(_w_hWnd, EM_LINESCROLL, 0x00000000, Lines);
+                retNum = Module1.CpbSendMessage(_w_hWnd, EM_GETFIRSTVISIBLELINE, 0x00000000, 0) + 1;
             }
             return retNum;
         }
@@ -250,16 +228,14 @@ namespace DataWindowInterop
         {
             const uint EM_GETSEL = 0x00B0;
             const uint EM_SETSEL = 0x00B1;
-            const uint EDIT_SET_SELECTION = (EM_SETSEL);
-            const uint EDIT_GET_SELECTION = (EM_GETSEL);
 
             int _w_hWnd = given_hWnd.ToInt32();
             // EM_SETSEL takes the start in wParam and the end in lParam. The selection is read
             // back so that the caller gets the length the control actually applied after clamping.
-            Module1.CpbSendMessage(_w_hWnd, EDIT_SET_SELECTION, (uint)Begin, End);
-            int _wReturn = Module1.CpbSendMessage(_w_hWnd, EDIT_GET_SELECTION, 0x00000000, 0);
-            int _ShortEnd = ((int)((ushort)(_wReturn >> 16)));
-            int _ShortStart = ((int)((ushort)_wReturn));
+            Module1.CpbSendMessage(_w_hWnd, EM_SETSEL, (uint)Begin, End);
+            int _wReturn = Module1.CpbSendMessage(_w_hWnd, EM_GETSEL, 0x00000000, 0);
+            int _ShortEnd = (ushort)(_wReturn >> 16);
+            int _ShortStart = (ushort)_wReturn;
             return (_ShortEnd - _ShortStart);
         }
 
@@ -267,22 +243,19 @@ namespace DataWindowInterop
         {
             const uint WM_GETTEXTLENGTH = 0x000E;
             const uint WM_GETTEXT = 0x000D;
-            const uint GETTEXTLENGTH = (WM_GETTEXTLENGTH);
-            const uint GET_TEXT = (WM_GETTEXT);
             // WM_GETTEXTLENGTH excludes the terminator, so one is added to leave room for the
             // trailing null that new string(char*) stops at.
-            int _wReturn = Module1.CpbSendMessage(given_Hwnd.ToInt32(), GETTEXTLENGTH, 0x00000000, 0) + 1;
-            uint _ptr_text_size = (uint)_wReturn;
-            uint s_max_string_len = 2147483647u;
-            bool VarInRange = _ptr_text_size <= s_max_string_len;
+            int _wReturn = Module1.CpbSendMessage(given_Hwnd.ToInt32(), WM_GETTEXTLENGTH, 0x00000000, 0) + 1;
+            uint _text_chars = (uint)_wReturn;
+            bool _chars_in_range = _text_chars <= int.MaxValue;
             // Each UTF-16 char takes two bytes, so the size in bytes is the char count shifted
             // left once. For example, 10 chars need 20 bytes. A count above int.MaxValue would
             // overflow on the shift, so it is clamped to uint.MaxValue instead.
-            uint _new_text_size = VarInRange ? (_ptr_text_size << 1) : uint.MaxValue;
-            char* _wString = (char*)Module1.CpbAppMemAlloc(_new_text_size);
+            uint _text_bytes = _chars_in_range ? (_text_chars << 1) : uint.MaxValue;
+            char* _wString = (char*)Module1.CpbAppMemAlloc(_text_bytes);
             // WM_GETTEXT takes the buffer size in characters, not bytes, so the unshifted count is
             // passed.
-            Module1.CpbSendMessage(given_Hwnd.ToInt32(), GET_TEXT, _ptr_text_size, _wString);
+            Module1.CpbSendMessage(given_Hwnd.ToInt32(), WM_GETTEXT, _text_chars, _wString);
             string _sReturn = new string(_wString);
             // The buffer comes from CpbAppMemAlloc and must be released with CpbAppMemFree once
             // the managed copy exists.
@@ -293,23 +266,19 @@ namespace DataWindowInterop
         public unsafe int GetTextLength(System.IntPtr given_Hwnd)
         {
             const uint WM_GETTEXTLENGTH = 0x000E;
-            const uint GETTEXTLENGTH = (WM_GETTEXTLENGTH);
-            int _wReturn = Module1.CpbSendMessage(given_Hwnd.ToInt32(), GETTEXTLENGTH, 0x00000000, 0);
-            return _wReturn;
+            return Module1.CpbSendMessage(given_Hwnd.ToInt32(), WM_GETTEXTLENGTH, 0x00000000, 0);
         }
 
         public unsafe void Undo(System.IntPtr given_hWnd)
         {
             const uint EM_CANUNDO = 0x00C6;
             const uint EM_UNDO = 0x00C7;
-            const uint EDIT_UNDO_LAST_ACTION = (EM_UNDO);
             int _w_hWnd = given_hWnd.ToInt32();
-            const uint EDIT_CAN_UNDO = (EM_CANUNDO);
             // Only asks for undo when the control reports something to undo.
-            int _v = Module1.CpbSendMessage(_w_hWnd, EDIT_CAN_UNDO, 0x00000000, 0);
-            if (_v != 0)
+            int _canUndo = Module1.CpbSendMessage(_w_hWnd, EM_CANUNDO, 0x00000000, 0);
+            if (_canUndo != 0)
             {
-                Module1.CpbSendMessage(_w_hWnd, EDIT_UNDO_LAST_ACTION, 0x00000000, 0);
+                Module1.CpbSendMessage(_w_hWnd, EM_UNDO, 0x00000000, 0);
             }
         }
     }

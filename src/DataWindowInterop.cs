@@ -381,28 +381,28 @@ public class DateTimeHelper
     public DateTimeHelper()
     {
         this.iYearPart = 0;
-        imonthPart = 0;
+        iMonthPart = 0;
         iDayPart = 0;
         this.iHourPart = 0;
         iMinutePart = 0;
         iSecondPart = 0;
-        this.iMilliSecPart = 0;
+        this.iMicroSecPart = 0;
     }
     private int iYearPart;
-    private int imonthPart;
+    private int iMonthPart;
     private int iDayPart;
     private int iHourPart;
     private int iMinutePart;
     private int iSecondPart;
-    private int iMilliSecPart;
+    private int iMicroSecPart;
     /// <summary>
     /// Returns the part below one second in microseconds. One tick is 100 ns, so dividing the tick
     /// difference by 10 gives microseconds, for example 5,000,000 ticks give 500000.
     /// </summary>
     public static int GetMicroSecond(System.DateTime dt)
     {
-        System.DateTime DateOnLy = new System.DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
-        return (int)((dt.Ticks - DateOnLy.Ticks) / 10L);
+        System.DateTime WholeSeconds = new System.DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
+        return (int)((dt.Ticks - WholeSeconds.Ticks) / 10L);
     }
     /// <summary>
     /// Truncates to whole seconds before adding the microseconds back, so any earlier fraction is
@@ -410,8 +410,8 @@ public class DateTimeHelper
     /// </summary>
     public static System.DateTime SetMicroSecond(System.DateTime dt, int newMicroSecond)
     {
-        System.DateTime DateOnLy = new System.DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
-        return DateOnLy.AddTicks(newMicroSecond * 10);
+        System.DateTime WholeSeconds = new System.DateTime(dt.Year, dt.Month, dt.Day, dt.Hour, dt.Minute, dt.Second);
+        return WholeSeconds.AddTicks(newMicroSecond * 10);
     }
     public unsafe System.DateTime PB_DateToDateTime(void* PB_DateBuffer)
     {
@@ -419,47 +419,29 @@ public class DateTimeHelper
         // at 6 and 7 hold the zero-based month and the day. For example, 124, 0 and 15 read back
         // as 15 January 2024.
         this.iYearPart = 1900 + *(short*)((byte*)PB_DateBuffer + 4);
-        imonthPart = 1 + *((byte*)PB_DateBuffer + 6);
-        int _temp_iDayPart;
-        _temp_iDayPart = (int)*((byte*)PB_DateBuffer + 7);
-        iDayPart = _temp_iDayPart;
-        System.DateTime FinalTime = new System.DateTime(this.iYearPart, imonthPart, iDayPart);
+        iMonthPart = 1 + *((byte*)PB_DateBuffer + 6);
+        iDayPart = *((byte*)PB_DateBuffer + 7);
+        System.DateTime FinalTime = new System.DateTime(this.iYearPart, iMonthPart, iDayPart);
         return FinalTime;
     }
     public unsafe System.DateTime PB_DateTimeToDateTime(void* PB_DateBuffer)
     {
         System.DateTime retTime = default(System.DateTime);
         this.iYearPart = 1900 + *((short*)((byte*)PB_DateBuffer + 4));
-        imonthPart = 1 + *((byte*)PB_DateBuffer + 6);
-        {
-            int _temp_iDayPart;
-            _temp_iDayPart = (int)*((byte*)PB_DateBuffer + 7);
-            iDayPart = _temp_iDayPart;
-        }
-        {
-            int _temp_iHourPart;
-            _temp_iHourPart = (int)*((byte*)PB_DateBuffer + 8);
-            this.iHourPart = _temp_iHourPart;
-        }
-        {
-            int _temp_iMinutePart;
-            _temp_iMinutePart = (int)*((byte*)PB_DateBuffer + 9);
-            iMinutePart = _temp_iMinutePart;
-        }
-        {
-            int _temp_iSecondPart;
-            _temp_iSecondPart = (int)*((byte*)PB_DateBuffer + 10);
-            iSecondPart = _temp_iSecondPart;
-        }
+        iMonthPart = 1 + *((byte*)PB_DateBuffer + 6);
+        iDayPart = *((byte*)PB_DateBuffer + 7);
+        this.iHourPart = *((byte*)PB_DateBuffer + 8);
+        iMinutePart = *((byte*)PB_DateBuffer + 9);
+        iSecondPart = *((byte*)PB_DateBuffer + 10);
         // The int at offset 0 holds the sub-second part in microseconds. SetMicroSecond applies
         // it, so a value of 250000 adds a quarter second.
-        this.iMilliSecPart = *(int*)PB_DateBuffer;
+        this.iMicroSecPart = *(int*)PB_DateBuffer;
         {
             // An hour byte of 255 marks a date with no time part. Only the date fields are used,
             // and any time bytes are ignored.
-            if ((int)*((byte*)PB_DateBuffer + 8) == 255)
+            if (*((byte*)PB_DateBuffer + 8) == 255)
             {
-                System.DateTime FinalDate = new System.DateTime(this.iYearPart, imonthPart, iDayPart);
+                System.DateTime FinalDate = new System.DateTime(this.iYearPart, iMonthPart, iDayPart);
                 retTime = FinalDate;
             }
             else
@@ -469,17 +451,17 @@ public class DateTimeHelper
                 if (*(short*)((byte*)PB_DateBuffer + 4) == -32767)
                 {
                     this.iYearPart = 1900;
-                    imonthPart = 1;
+                    iMonthPart = 1;
                     iDayPart = 1;
-                    System.DateTime FinalTime = new System.DateTime(this.iYearPart, imonthPart, 1, this.iHourPart, iMinutePart, iSecondPart);
+                    System.DateTime FinalTime = new System.DateTime(this.iYearPart, iMonthPart, 1, this.iHourPart, iMinutePart, iSecondPart);
                     retTime = FinalTime;
-                    retTime = SetMicroSecond(retTime, this.iMilliSecPart);
+                    retTime = SetMicroSecond(retTime, this.iMicroSecPart);
                 }
                 else
                 {
-                    System.DateTime FinalTime = new System.DateTime(this.iYearPart, imonthPart, iDayPart, this.iHourPart, iMinutePart, iSecondPart);
+                    System.DateTime FinalTime = new System.DateTime(this.iYearPart, iMonthPart, iDayPart, this.iHourPart, iMinutePart, iSecondPart);
                     retTime = FinalTime;
-                    retTime = SetMicroSecond(retTime, this.iMilliSecPart);
+                    retTime = SetMicroSecond(retTime, this.iMicroSecPart);
                 }
             }
         }
@@ -488,7 +470,7 @@ public class DateTimeHelper
     public unsafe void DateTimeToPB_Date(ref System.DateTime given_DateTime, void* PB_DateBuffer)
     {
         *(short*)((byte*)PB_DateBuffer + 4) = (short)(given_DateTime.Year - 1900);
-        *(sbyte*)((byte*)PB_DateBuffer + 6) = (sbyte)((byte)given_DateTime.Month + 255);
+        *(sbyte*)((byte*)PB_DateBuffer + 6) = (sbyte)(given_DateTime.Month - 1);
         *(sbyte*)((byte*)PB_DateBuffer + 7) = (sbyte)given_DateTime.Day;
     }
     /// <summary>
@@ -498,7 +480,7 @@ public class DateTimeHelper
     public unsafe void DateTimeToPB_DateTime(ref System.DateTime given_DateTime, void* PB_DateBuffer)
     {
         *(short*)((byte*)PB_DateBuffer + 4) = (short)(given_DateTime.Year - 1900);
-        *(sbyte*)((byte*)PB_DateBuffer + 6) = (sbyte)((byte)given_DateTime.Month + 255);
+        *(sbyte*)((byte*)PB_DateBuffer + 6) = (sbyte)(given_DateTime.Month - 1);
         *(sbyte*)((byte*)PB_DateBuffer + 7) = (sbyte)given_DateTime.Day;
         *(sbyte*)((byte*)PB_DateBuffer + 8) = (sbyte)given_DateTime.Hour;
         *(sbyte*)((byte*)PB_DateBuffer + 9) = (sbyte)given_DateTime.Minute;

@@ -298,58 +298,58 @@ namespace DataWindowInterop
         /// </summary>
         public string GetColumnFormat(IntPtr given_DW, string ColumnName, ref IntPtr dw_rc)
         {
-            short _w;
-            _w = this.GetColumnNumber(given_DW, ColumnName);
-            return this.GetColumnFormat(given_DW, _w, ref dw_rc);
+            short _ColumnNumber;
+            _ColumnNumber = this.GetColumnNumber(given_DW, ColumnName);
+            return this.GetColumnFormat(given_DW, _ColumnNumber, ref dw_rc);
         }
 
         public DateTime GetItemDate(IntPtr given_DW, int RowNumber, string ColumnName, ref IntPtr dw_rc, short Buffer, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
         {
-            short _w;
-            _w = this.GetColumnNumber(given_DW, ColumnName);
-            return this.GetItemDate(given_DW, RowNumber, _w, ref dw_rc, Buffer, OriginalValue);
+            short _ColumnNumber;
+            _ColumnNumber = this.GetColumnNumber(given_DW, ColumnName);
+            return this.GetItemDate(given_DW, RowNumber, _ColumnNumber, ref dw_rc, Buffer, OriginalValue);
         }
 
         public DateTime GetItemDateTime(IntPtr given_DW, int RowNumber, string ColumnName, ref IntPtr dw_rc, short BufferType, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
         {
-            short _w;
-            _w = this.GetColumnNumber(given_DW, ColumnName);
-            return this.GetItemDateTime(given_DW, RowNumber, _w, ref dw_rc, BufferType, OriginalValue);
+            short _ColumnNumber;
+            _ColumnNumber = this.GetColumnNumber(given_DW, ColumnName);
+            return this.GetItemDateTime(given_DW, RowNumber, _ColumnNumber, ref dw_rc, BufferType, OriginalValue);
         }
 
         public decimal GetItemDecimal(IntPtr given_DW, int RowNumber, short ColumnNumber, ref IntPtr dw_rc, short BufferType, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
         {
-            return GetItemDecimal(given_DW, RowNumber, ColumnNumber, ref dw_rc, BufferType, OriginalValue, (string)null);
+            return GetItemDecimal(given_DW, RowNumber, ColumnNumber, ref dw_rc, BufferType, OriginalValue, null);
         }
 
         public string GetItemFormattedString(IntPtr given_DW, int Row, string ColumnName, ref IntPtr dw_rc, short BufferType, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
         {
-            short _w;
-            _w = this.GetColumnNumber(given_DW, ColumnName);
-            return this.GetItemFormattedString(given_DW, Row, _w, ref dw_rc, BufferType, OriginalValue);
+            short _ColumnNumber;
+            _ColumnNumber = this.GetColumnNumber(given_DW, ColumnName);
+            return this.GetItemFormattedString(given_DW, Row, _ColumnNumber, ref dw_rc, BufferType, OriginalValue);
         }
 
         public string GetItemString(IntPtr given_DW, int RowNumber, string ColumnName, ref IntPtr dw_rc, short BufferType, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
         {
-            short _w;
-            _w = this.GetColumnNumber(given_DW, ColumnName);
-            return this.GetItemString(given_DW, RowNumber, _w, ref dw_rc, BufferType, OriginalValue);
+            short _ColumnNumber;
+            _ColumnNumber = this.GetColumnNumber(given_DW, ColumnName);
+            return this.GetItemString(given_DW, RowNumber, _ColumnNumber, ref dw_rc, BufferType, OriginalValue);
         }
 
         public DateTime GetItemTime(IntPtr given_DW, int Row, string ColumnName, ref IntPtr dw_rc, short BufferType, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
         {
-            short _w;
-            _w = this.GetColumnNumber(given_DW, ColumnName);
-            return this.GetItemTime(given_DW, Row, _w, ref dw_rc, BufferType, OriginalValue);
+            short _ColumnNumber;
+            _ColumnNumber = this.GetColumnNumber(given_DW, ColumnName);
+            return this.GetItemTime(given_DW, Row, _ColumnNumber, ref dw_rc, BufferType, OriginalValue);
         }
 
         public string GetItemUnformattedString(IntPtr given_DW, int Row, string ColumnName, ref IntPtr dw_rc, short BufferType, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
         {
-            short _w;
-            _w = this.GetColumnNumber(given_DW, ColumnName);
+            short _ColumnNumber;
+            _ColumnNumber = this.GetColumnNumber(given_DW, ColumnName);
             // Both GetItemUnformattedString overloads route to the web variant with a null final
             // argument.
-            return this.GetItemUnformattedStringWeb(given_DW, Row, _w, ref dw_rc, BufferType, OriginalValue, null);
+            return this.GetItemUnformattedStringWeb(given_DW, Row, _ColumnNumber, ref dw_rc, BufferType, OriginalValue, null);
         }
 
         public string GetItemUnformattedString(IntPtr given_DW, int Row, short ColumnNumber, ref IntPtr dw_rc, short BufferType, [MarshalAs(UnmanagedType.U1)] bool OriginalValue)
@@ -359,16 +359,16 @@ namespace DataWindowInterop
 
         public unsafe void HideDW(System.IntPtr given_DWHandle)
         {
-            const uint SW_HIDE = 0;
+            const int SW_HIDE = 0;
             void* _DWHandlePointer = given_DWHandle.ToPointer();
-            Module1.CpbShowWindow(_DWHandlePointer, (int)SW_HIDE);
+            Module1.CpbShowWindow(_DWHandlePointer, SW_HIDE);
         }
 
         public unsafe void ShowDW(System.IntPtr given_DW)
         {
-            const uint SW_SHOW = 5;
+            const int SW_SHOW = 5;
             void* _DWPointer = given_DW.ToPointer();
-            Module1.CpbShowWindow(_DWPointer, (int)SW_SHOW);
+            Module1.CpbShowWindow(_DWPointer, SW_SHOW);
         }
 
         public static string s_dwArgStringFlag = "@^__dwargstringflag__^@";

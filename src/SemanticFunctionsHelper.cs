@@ -33,34 +33,34 @@ namespace DataWindowInterop
         public unsafe bool dwmFillInRetrieveArgs(DWRETRIEVEARGS* pArgs, object[] ArgsList)
         {
             int index = 0;
-            bool flag = true;
+            bool bSuccess = true;
             // Stops at the first argument that is null or fails to store; earlier arguments stay
             // loaded in pArgs. An empty list loads nothing and returns true.
             while (index < ArgsList.Length)
             {
-                object obj2 = ArgsList[index];
-                if (obj2 == null)
+                object argument = ArgsList[index];
+                if (argument == null)
                 {
-                    flag = false;
+                    bSuccess = false;
                     break;
                 }
-                if (obj2.GetType().IsArray)
+                if (argument.GetType().IsArray)
                 {
                     // Array arguments go to the array setter, all others to the single-value
                     // setter, both keyed by list position.
-                    flag = this.dwmSetRetrieveArgArray(pArgs, index, obj2);
+                    bSuccess = this.dwmSetRetrieveArgArray(pArgs, index, argument);
                 }
                 else
                 {
-                    flag = this.dwmSetRetrieveArgValue(pArgs, index, obj2);
+                    bSuccess = this.dwmSetRetrieveArgValue(pArgs, index, argument);
                 }
-                if (!flag)
+                if (!bSuccess)
                 {
                     break;
                 }
                 index++;
             }
-            return flag;
+            return bSuccess;
         }
 
         private enum ArgDataType
